@@ -39,7 +39,7 @@ Scene.Run(0.5f);
 Console.WriteLine($"chase: arrow yaw {arrow.transform.eulerAngles.y:0.#} toward AICar1");
 Host.Collide(activator.gameObject, fleeing[1]);
 Host.Frame(0.0625f);
-Console.WriteLine("chase: active AI cars after AICar2 touched the activator: " + string.Join(", ", Enumerable.Range(1, 7).Select(i => (GameObject)typeof(ACtivatingAiCars).GetField("AICar" + i).GetValue(activator)).Where(car => car.activeSelf).Select(car => car.name)));
+Console.WriteLine("chase: active AI cars after AICar2 touched the activator: " + string.Join(", ", new[] { activator.AICar1, activator.AICar2, activator.AICar3, activator.AICar4, activator.AICar5, activator.AICar6, activator.AICar7 }.Where(car => car.activeSelf).Select(car => car.name)));
 for (int i = 0; i < 3; i++)
 {
 	Host.Collide(player, fleeing[i]);
