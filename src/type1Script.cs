@@ -20,7 +20,7 @@ public class type1Script : MonoBehaviour {
 
     public void changeTexture() 
     {
-        gameObject.transform.GetComponent<SpriteRenderer>().sprite = type1SpirteList[textureCount];
+        GetComponent<SpriteRenderer>().sprite = type1SpirteList[textureCount];
         if (textureCount < 3)
         {
             textureCount++;

@@ -12,7 +12,7 @@ public class type4Script : MonoBehaviour {
 
     public void changeTexture() 
     {
-        gameObject.transform.GetComponent<SpriteRenderer>().sprite = type4SpirteList[textureCount];
+        GetComponent<SpriteRenderer>().sprite = type4SpirteList[textureCount];
         if (textureCount < 4)
         {
             textureCount++;
