@@ -44,21 +44,18 @@ public class Arrow : MonoBehaviour
 		}
 		
 		if(DestroyAiCarInst && DestroyAiCarInst.IsAiCar1Destroyed==false){
-			Vector3 local = new Vector3(Target.position.x, transform.position.y, Target.position.z);
-			transform.LookAt (local);
+			transform.LookAt (new Vector3(Target.position.x, transform.position.y, Target.position.z));
 			
 		}
 		
 		if(DestroyAiCarInst && DestroyAiCarInst.IsAiCar1Destroyed==true && DestroyAiCarInst.IsAiCar2Destroyed==false){
-			Vector3 local = new Vector3(Target.position.x, transform.position.y, Target.position.z);
-			transform.LookAt (local);
+			transform.LookAt (new Vector3(Target.position.x, transform.position.y, Target.position.z));
 			
 		}
 		
 		
 		if(DestroyAiCarInst && DestroyAiCarInst.IsAiCar2Destroyed==true && DestroyAiCarInst.IsAiCar3Destroyed==false){
-			Vector3 local = new Vector3(Target.position.x, transform.position.y, Target.position.z);
-			transform.LookAt (local);
+			transform.LookAt (new Vector3(Target.position.x, transform.position.y, Target.position.z));
 			
 		}
 		
