@@ -40,7 +40,7 @@ public class Arrow : MonoBehaviour
 		
 		if (DestroyAiCar.AICar3Destroyed == false && TempBool3 && DestroyAiCar.AICar2Destroyed == true){
 			Target = Enemy2;
-			TempBool2 = false;
+			TempBool3 = false;
 		}
 		
 		if(DestroyAiCarInst && DestroyAiCarInst.IsAiCar1Destroyed==false){
